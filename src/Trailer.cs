@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Any collision whose tag is in the list below reports a crash to the car. Tags are matched
+/// exactly, including the "baricade" and "garadge" spellings.
+/// </summary>
+public class Trailer : MonoBehaviour {
+	private Car carScript;
+	
+	void Awake() {
+		carScript = GameObject.FindGameObjectWithTag("car").GetComponent<Car>();
+	}
+	
+	void OnCollisionEnter(Collision col) {            
+		switch (col.gameObject.tag) {
+		case "cone":
+		case "baricade":
+		case "fence":
+		case "pole":
+		case "garadge":
+		case "block":
+		case "pipe":
+			carScript.Crashed();
+			break;
+		}
+	}
+}
