@@ -6,10 +6,10 @@ public class Garage : MonoBehaviour {
 
 	void Start () {
 		gui = GameObject.FindGameObjectWithTag("JGUI").GetComponent<MainGUI>();
-		GameObject _car = GameObject.FindGameObjectWithTag ("trailer");
+		GameObject _trailer = GameObject.FindGameObjectWithTag ("trailer");
 		// A trailer in the scene at start switches the goal from parking the car to parking the
 		// trailer.
-		parkTrailer = _car ? true : false;
+		parkTrailer = _trailer ? true : false;
 	}
 	
 	// Update is called once per frame
