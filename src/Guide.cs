@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Guide : MonoBehaviour {
 	public float connectSpeed;
-	Vector3 currentPosition;
+	Vector3 startPosition;
 	Vector3 hookPosition;
 	float timer;
 	bool connection;
@@ -26,7 +26,7 @@ public class Guide : MonoBehaviour {
 	/// </summary>
 	public void MakeConnection() {
 		rigidbody.isKinematic = true;
-		currentPosition = transform.position;
+		startPosition = transform.position;
 		hookObj = GameObject.FindGameObjectWithTag("hook");
 		hookPosition = hookObj.transform.position;
 		connection = true;
@@ -44,7 +44,7 @@ public class Guide : MonoBehaviour {
 				timer += connectSpeed * Time.deltaTime;
 				hookPosition = hookObj.transform.position;
 				// Hook position is re-read each step so a moving hook is still reached.
-				transform.position = Vector3.Lerp(currentPosition, hookPosition, timer);
+				transform.position = Vector3.Lerp(startPosition, hookPosition, timer);
 			} else {
 				transform.position = hookPosition;
 				connection = false;
